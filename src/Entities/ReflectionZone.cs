@@ -125,6 +125,35 @@ public partial class ReflectionZone : Entity {
 		reflection.Update();
 	}
 
+    private void BeforeRender() {
+        Player player = Scene.Tracker.GetEntity<Player>();
+        if (player == null)
+            return;
+
+        // The figure copies the player's pose, placed relative to the zone's top-left corner.
+        reflection.Position = player.Position - Position;
+        reflectionSprite.Play(player.Sprite.CurrentAnimationID);
+        reflectionSprite.SetAnimationFrame(player.Sprite.CurrentAnimationFrame);
+        reflectionSprite.Scale = player.Sprite.Scale;
+        reflectionHair.Facing = player.Facing;
+        if (syncHairToPlayer)
+            reflectionHair.Color = player.Hair.Color;
+        reflectionHair.AfterUpdate();
+
+        if (up || down)
+            RenderFigureInto(mirrorVertical);
+        if (left || right)
+            RenderFigureInto(mirrorHorizontal);
+    }
+
+    private void RenderFigureInto(RenderTarget2D target) {
+        Draw.SpriteBatch.GraphicsDevice.SetRenderTarget(target);
+        Draw.SpriteBatch.GraphicsDevice.Clear(Color.Transparent);
+        Draw.SpriteBatch.Begin();
+        reflection.Render();
+        Draw.SpriteBatch.End();
+    }
+
     public override void Render()
     {
         // An empty flag means always shown; otherwise the zone hides while the flag is off.
