@@ -1,5 +1,4 @@
-// Does the host's part: starts the module, builds a level with a Player and the zone from the command
-// line's map attributes, draws a frame, then removes the zone.
+// Does the host's part: starts the module, runs a level with a Player and the zone, then removes it.
 using System.Reflection;
 using Celeste;
 using Celeste.Mod;

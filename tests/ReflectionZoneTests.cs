@@ -54,7 +54,6 @@ public class ReflectionZoneTests {
     public void FlagHidesTheZoneUntilSet() {
         Add(("left", true), ("flag", "F"));
         Assert.DoesNotContain(Frame(), d => d.Target == null);
-
         level.Session.SetFlag("F");
         Assert.Contains(Frame(), d => d.Effects == SpriteEffects.FlipHorizontally);
     }
