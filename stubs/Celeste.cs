@@ -1,4 +1,4 @@
-// Stand-in for the game. The figure has no art: it draws blank placeholders named after what they show.
+// Stand-in for the game; the figure draws blank placeholders named after what they show.
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Monocle;
@@ -10,9 +10,9 @@ public class EntityData {
     public Vector2 Position;
     public readonly Dictionary<string, object> Values = new();
 
-    public string Attr(string key, string defaultValue = "") => Values.TryGetValue(key, out object v) ? v.ToString() : defaultValue;
-    public bool Bool(string key, bool defaultValue = false) => bool.Parse(Attr(key, defaultValue.ToString()));
-    public int Int(string key, int defaultValue = 0) => int.Parse(Attr(key, defaultValue.ToString()));
+    public string Attr(string key, string defaultValue) => Values.TryGetValue(key, out object v) ? v.ToString() : defaultValue;
+    public bool Bool(string key) => bool.Parse(Attr(key, "false"));
+    public int Int(string key) => int.Parse(Attr(key, "0"));
 }
 
 public class Session {
@@ -50,10 +50,8 @@ public class PlayerSprite(PlayerSpriteMode mode) : Component {
 
     public void Play(string id) { (CurrentAnimationID, CurrentAnimationFrame) = (id, 0); }
     public void SetAnimationFrame(int frame) { CurrentAnimationFrame = frame; }
-    public override void Render() {
-        Draw.SpriteBatch.Draw(new Texture2D($"{mode} {CurrentAnimationID} {CurrentAnimationFrame} {Scale}"),
-            Entity.Position, null, Color.White, 0f, Vector2.Zero, 1f, 0, 0f);
-    }
+    public override void Render() => Draw.SpriteBatch.Draw(new Texture2D($"{mode} {CurrentAnimationID} {CurrentAnimationFrame} {Scale}"),
+        Entity.Position, null, Color.White, 0f, Vector2.Zero, 1f, 0, 0f);
 }
 
 public class PlayerHair : Component {
@@ -62,8 +60,6 @@ public class PlayerHair : Component {
     public PlayerHair(PlayerSprite sprite) { }
     public void Start() { }
     public void AfterUpdate() { }
-    public override void Render() {
-        Draw.SpriteBatch.Draw(new Texture2D($"hair {Color} {Facing}"),
-            Entity.Position, null, Color.White, 0f, Vector2.Zero, 1f, 0, 0f);
-    }
+    public override void Render() => Draw.SpriteBatch.Draw(new Texture2D($"hair {Color} {Facing}"),
+        Entity.Position, null, Color.White, 0f, Vector2.Zero, 1f, 0, 0f);
 }

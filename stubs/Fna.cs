@@ -22,7 +22,6 @@ namespace Microsoft.Xna.Framework.Graphics {
 
     public class Texture2D(string name) {
         public readonly string Name = name;
-        public void Dispose() { }
     }
 
     public class RenderTarget2D(string name) : Texture2D(name);
@@ -33,7 +32,6 @@ namespace Microsoft.Xna.Framework.Graphics {
         public void Clear(Color color) { }
     }
 
-    // Target is the render target's name, or null for the screen.
     public record DrawCall(string Target, string Texture, Vector2 Position, SpriteEffects Effects);
 
     public class SpriteBatch {

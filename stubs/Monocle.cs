@@ -41,7 +41,6 @@ public class Scene {
 
     public void Update() { Entities.ToList().ForEach(e => e.Update()); }
 
-    // Before-render hooks first, then the visible entities onto the screen, deepest first.
     public void Render() {
         Entities.SelectMany(e => e.Components).OfType<BeforeRenderHook>().ToList().ForEach(hook => hook.Callback());
         Draw.SpriteBatch.GraphicsDevice.SetRenderTarget(null);
@@ -57,6 +56,18 @@ public static class Draw {
     public static readonly SpriteBatch SpriteBatch = new();
 }
 
+// A registered target, recreated by the host until disposed.
+public class VirtualRenderTarget(string name) {
+    public readonly RenderTarget2D Target = new(name);
+    public void Dispose() { VirtualContent.Targets.Remove(this); }
+    public static implicit operator RenderTarget2D(VirtualRenderTarget target) => target.Target;
+}
+
 public static class VirtualContent {
-    public static RenderTarget2D CreateRenderTarget(string name, int width, int height) => new(name);
+    public static readonly List<VirtualRenderTarget> Targets = new();
+
+    public static VirtualRenderTarget CreateRenderTarget(string name, int width, int height) {
+        Targets.Add(new(name));
+        return Targets[^1];
+    }
 }

@@ -61,7 +61,9 @@ public class ReflectionZoneTests {
     [Fact]
     public void RemovedZoneDrawsNothing() {
         var zone = Add(("up", true), ("left", true));
+        int targets = VirtualContent.Targets.Count;
         level.Remove(zone);
+        Assert.Equal(targets - 2, VirtualContent.Targets.Count);
         draws.Clear();
         zone.Render();
         Assert.Empty(draws);

@@ -30,8 +30,8 @@ public partial class ReflectionZone : Entity {
     private readonly bool syncHairToPlayer;
     private readonly Color hairColorFixed;
 
-    private RenderTarget2D mirrorVertical;
-    private RenderTarget2D mirrorHorizontal;
+    private VirtualRenderTarget mirrorVertical;
+    private VirtualRenderTarget mirrorHorizontal;
 
     private Entity reflection;
     private PlayerSprite reflectionSprite;
@@ -92,8 +92,8 @@ public partial class ReflectionZone : Entity {
     public override void Added(Scene scene) {
         base.Added(scene);
 		// Names include the entity ID so two zones never share a render target.
-		mirrorVertical = (RenderTarget2D)VirtualContent.CreateRenderTarget($"neo_simple_reflect_{entityID}_v", w, h);
-        mirrorHorizontal = (RenderTarget2D)VirtualContent.CreateRenderTarget($"neo_simple_reflect_{entityID}_h", w, h);
+		mirrorVertical = VirtualContent.CreateRenderTarget($"neo_simple_reflect_{entityID}_v", w, h);
+        mirrorHorizontal = VirtualContent.CreateRenderTarget($"neo_simple_reflect_{entityID}_h", w, h);
 
         reflectionSprite = new PlayerSprite(spriteMode);
         reflectionHair = new PlayerHair(reflectionSprite);
